@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Game_ObjectBorn : MonoBehaviour
 {
-    public GameObject ObjectBorn(int id, int num, float x, float y, int die) {
+    public GameObject ObjectBorn(int id, int num, float x, float y, int die = 0) {
         GameObject ob = Resources.Load("Prefabs/Object") as GameObject;
         GameObject GameOB = Instantiate(ob);
         GameOB.transform.parent = transform;

@@ -505,7 +505,7 @@ public class Game_WindowCtrl : MonoBehaviour {
 		}
 	}
 
-	public void ShowWindow(bool showf, int num){
+	public void ShowWindow(bool showf, int num = 0){
 		string    wstr = string.Empty;
 
 		gameObject.SetActive(showf);
