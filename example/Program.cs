@@ -90,7 +90,7 @@ public static class StartProgram {
 				sb.AppendLine("shown " + go.name + (sr.sprite == null ? "" : " " + sr.sprite.name));
 			}
 		}
-		if (Engine.scene == "game") {
+		if (Engine.scene == "game" && GameObject.Find("BGParent_Main").transform.childCount > 0) {
 			Field(sb);
 		}
 		GameObject sound = GameObject.Find("SoundManager");

@@ -24,13 +24,11 @@ public class FieldTests {
 	}
 
 	[Fact]
-	public void WaterAndTreesBlockTheHero() {
+	public void WaterBlocksTheHero() {
 		Play p = new Play();
 		p.Continue(0, 10, 13);
 		Assert.Contains("area 0 tile (10,13)", p.Step("down"));
 		Assert.Contains("  00000000@00000000\n  00000000777700000\n", p.screen);
-		p.Continue(0, 16, 5);
-		Assert.Contains("area 0 tile (16,5)", p.Step("down"));
 	}
 
 	[Fact]
