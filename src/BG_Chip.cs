@@ -122,10 +122,10 @@ public class BGParent : MonoBehaviour
 
 		this.transform.position = pos;
 
-		// Positions times 100 are pixels. The visibility pass runs only when the pixel offset
-		// within a 24-pixel chip changes.
-		if (Mathf.Floor(mapx*100) % 24 != Mathf.Floor(pos.x*100) % 24
-		    || Mathf.Floor(mapy*100) % 24 != Mathf.Floor(pos.y*100) % 24)
+		// Positions times 100 are pixels. The visibility pass runs only when the pixel position
+		// changes.
+		if (Mathf.Floor(mapx*100) != Mathf.Floor(pos.x*100)
+		    || Mathf.Floor(mapy*100) != Mathf.Floor(pos.y*100))
 		{
 			for (i = 0 ; i < bgh ; i++){
 				for (j = 0 ; j < bgw ; j++){

@@ -145,6 +145,6 @@ public class Game_FieldScrl : MonoBehaviour {
 		//メインBGの動き
 		mainBGP.OfsBG(new Vector3(-scrx * 0.01f, -scry * 0.01f, 0));
 		//背景の動き
-		backTR.position = new Vector3((-(scrx - Mathf.Floor(scrx / 24) * 24) - 240) * 0.01f, (-(scry - Mathf.Floor(scry / 24) * 24) - 144) * 0.01f, 0);
+		backTR.position = new Vector3((-(scrx - Mathf.Floor(scrx / 24f) * 24) - 240) * 0.01f, (-(scry - Mathf.Floor(scry / 24f) * 24) - 144) * 0.01f, 0);
 	}
 }

@@ -37,9 +37,9 @@ public class STest_ButtonCtrl : MonoBehaviour {
 
 		//------------< Button Parameter >------------//
 		pbn = -1;  //-- #0 / Touch Waiting --//
-		// Starting at 46 gives a single frame above 45, so the button blink steps run only once
+		// Starting at 55 gives nine frames above 45, so the button blinks grey and back once
 		// before the fade.
-		pbc = 46;  //-- Max = 45 / Min = 0  --//
+		pbc = 55;  //-- Max = 55 / Min = 0  --//
 
 		FadeChange.isFadeIn = true;
 	}

@@ -88,7 +88,7 @@ public class StartTests {
 		Assert.Contains("se se_9", p.Do("click Button_SPlay"));
 		Assert.Contains("se se_0", p.Do("click Button_SNext", "click Button_SPlay"));
 		Assert.Contains("se se_2", p.Do("click Button_OK"));
-		Assert.Contains("== scene stest", p.Do("wait 45"));
+		Assert.Contains("== scene stest", p.Do("wait 54"));
 		Assert.Contains("== scene title", p.Do("wait 1"));
 		Assert.Contains("bgm stopped", p.screen);
 	}
