@@ -58,7 +58,7 @@ public class BGParent : MonoBehaviour
 			for (j = 0 ; j < w ; j++){
 				GameObject loadObj = Resources.Load("Prefabs/BGChip") as GameObject;
 				Vector3 pos = new Vector3(j * 0.01f * 24 , i * 0.01f * 24 , 0);
-				go = GameObject.Instantiate(loadObj) as GameObject;
+				go = GameObject.Instantiate(loadObj);
 				go.name = "BGChip_" + i + "_" + j;
 				go.transform.parent = transform;
 				go.transform.localPosition = pos;

@@ -56,7 +56,7 @@ public class CharParent : MonoBehaviour
 				GameObject loadObj = Resources.Load("Prefabs/CharChip") as GameObject;
 				// Characters sit 8 pixels (0.08 units) apart.
 				Vector3 pos = new Vector3(i * 0.01f * 8 , 0 , 0);
-				go = GameObject.Instantiate(loadObj) as GameObject;
+				go = GameObject.Instantiate(loadObj);
 				go.transform.parent = transform;
 				go.transform.localPosition = pos;
 				go.transform.localScale = new Vector3(0.01f,0.01f,0.01f);

@@ -359,7 +359,7 @@ public class Game_BattleMain : MonoBehaviour {
 				}else if (battlec > 0){
 					// Every 4 frames the enemy dims or the damage overlay shows, toggled off two
 					// frames later.
-					if ((battlec - 1) % 4 == (4 - 1)){
+					if ((battlec - 1) % 4 == 3){
 						if (battlet == 0){
 							enSR.color = new Color(0.5f, 0.5f, 0.5f);
 						}else{

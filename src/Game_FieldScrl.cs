@@ -34,7 +34,6 @@ public class Game_FieldScrl : MonoBehaviour {
 	{
 		int i;
 		int[] xyp = new int[2];
-		GameObject wingj;
 		//Y方向
 		while (true){
 			xyp[0] = 0;
@@ -74,7 +73,7 @@ public class Game_FieldScrl : MonoBehaviour {
 						if (Game_StageInit.fldob[i, 1] * 24 - scry == xyp[1] && -264 <= Game_StageInit.fldob[i, 0] * 24 - scrx && Game_StageInit.fldob[i, 0] * 24 - scrx <= 240 && 0 <= Game_StageInit.fldob[i, 2] && Game_StageInit.fldobf[i] == false){
 							Game_StageInit.fldobf[i] = true;
 							// Centre of the tile: tile index times 24 plus 12.
-							wingj = obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
+							obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
 						}
 					}
 				}
@@ -114,7 +113,7 @@ public class Game_FieldScrl : MonoBehaviour {
 						//実際に出現させる
 						if (Game_StageInit.fldob[i, 0] * 24 - scrx == xyp[1] && -168 <= Game_StageInit.fldob[i, 1] * 24 - scry && Game_StageInit.fldob[i, 1] * 24 - scry <= 144 && 0 <= Game_StageInit.fldob[i, 2] && Game_StageInit.fldobf[i] == false){
 							Game_StageInit.fldobf[i] = true;
-							wingj = obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
+							obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
 						}
 					}
 				}
@@ -136,7 +135,7 @@ public class Game_FieldScrl : MonoBehaviour {
 				//実際に出現させる
 				if (Game_StageInit.fldob[i, 1] * 24 - scry <= 144 && -168 <= Game_StageInit.fldob[i, 1] * 24 - scry && Game_StageInit.fldob[i, 0] * 24 - scrx <= 240 && -264 <= Game_StageInit.fldob[i, 0] * 24 - scrx && 0 <= Game_StageInit.fldob[i, 2] && Game_StageInit.fldobf[i] == false){
 					Game_StageInit.fldobf[i] = true;
-					wingj = obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
+					obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
 				}
 			}
 		}

@@ -157,7 +157,7 @@ public class Game_MyCtrl : MonoBehaviour
                     col = Physics2D.OverlapPoint(new Vector2((myx - Game_FieldScrl.scrx) * 0.01f, (myy - Game_FieldScrl.scry) * 0.01f), obLM);
                     if (col != null) {
                         l = col.GetComponent<Game_ObjectCtrl>().GetNum();
-                        if (col.GetComponent<Game_ObjectCtrl>().GetNum() < 24) {
+                        if (l < 24) {
                             // Each warp number maps to a target as {area, start column, start
                             // row}. The row counts from the top of the map, because MapInit flips
                             // it.

@@ -44,7 +44,7 @@ public class Title_ButtonCtrl : MonoBehaviour {
 		// runs.
 		if(pbn==-1){
 			if(Input.GetMouseButtonDown(0)){
-				tp=(Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				tp=Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				col=Physics2D.OverlapPoint(tp);
 
 				if(col != null){

@@ -8,7 +8,7 @@ public class Title_PrivacyLink : MonoBehaviour {
 		void Update () {
 		
 				if(Input.GetMouseButtonDown(0)){
-						tp=(Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						tp=Camera.main.ScreenToWorldPoint(Input.mousePosition);
 						col=Physics2D.OverlapPoint(tp);
 
 						if(col != null){
