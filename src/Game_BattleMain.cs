@@ -96,7 +96,7 @@ public class Game_BattleMain : MonoBehaviour {
 	private Transform efTR;
 	private SpriteRenderer efSR;
 	private SpriteRenderer daSR;
-	private Game_ObjectBorn obpEB;
+	private Game_ObjectBorn obpOB;
 	private Game_WarpJudge bgWJ;
 	private SoundManager soundM;
 	void Start ()
@@ -106,7 +106,7 @@ public class Game_BattleMain : MonoBehaviour {
 		efTR = GameObject.Find("Battle_Effect").transform;
 		efSR = GameObject.Find("Battle_Effect").GetComponent<SpriteRenderer>();
 		daSR = GameObject.Find("Battle_Damage").GetComponent<SpriteRenderer>();
-		obpEB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
+		obpOB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
 		bgWJ = GameObject.Find("BGParent_Main").GetComponent<Game_WarpJudge>();
 		soundM = GameObject.Find("SoundManager").GetComponent<SoundManager>();
 	}
@@ -488,7 +488,7 @@ public class Game_BattleMain : MonoBehaviour {
 						if (24 <= enn && enn < 27){
 							Game_WarpJudge.bossf[(enn - 24)] = true;
 						}
-						obpEB.DieBossObjects();
+						obpOB.DieBossObjects();
 						bgWJ.NormalTalk(Game_WarpJudge.area, 10); //撃破後会話呼び出し
 					}
 				}

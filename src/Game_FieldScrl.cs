@@ -12,12 +12,12 @@ public class Game_FieldScrl : MonoBehaviour {
 
 	private BGParent mainBGP; //BG座標親オブジェクト
 	private Transform backTR; //背景
-	private Game_ObjectBorn obpEB;
+	private Game_ObjectBorn obpOB;
 	void Awake ()
 	{
 		mainBGP = GameObject.Find("BGParent_Main").GetComponent<BGParent>();
 		backTR = GameObject.Find("BG_Back").transform;
-		obpEB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
+		obpOB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
 	}
 
 	//毎フレーム
@@ -73,7 +73,7 @@ public class Game_FieldScrl : MonoBehaviour {
 						if (Game_StageInit.fldob[i, 1] * 24 - scry == xyp[1] && -264 <= Game_StageInit.fldob[i, 0] * 24 - scrx && Game_StageInit.fldob[i, 0] * 24 - scrx <= 240 && 0 <= Game_StageInit.fldob[i, 2] && Game_StageInit.fldobf[i] == false){
 							Game_StageInit.fldobf[i] = true;
 							// Centre of the tile: tile index times 24 plus 12.
-							obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
+							obpOB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
 						}
 					}
 				}
@@ -113,7 +113,7 @@ public class Game_FieldScrl : MonoBehaviour {
 						//実際に出現させる
 						if (Game_StageInit.fldob[i, 0] * 24 - scrx == xyp[1] && -168 <= Game_StageInit.fldob[i, 1] * 24 - scry && Game_StageInit.fldob[i, 1] * 24 - scry <= 144 && 0 <= Game_StageInit.fldob[i, 2] && Game_StageInit.fldobf[i] == false){
 							Game_StageInit.fldobf[i] = true;
-							obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
+							obpOB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
 						}
 					}
 				}
@@ -135,7 +135,7 @@ public class Game_FieldScrl : MonoBehaviour {
 				//実際に出現させる
 				if (Game_StageInit.fldob[i, 1] * 24 - scry <= 144 && -168 <= Game_StageInit.fldob[i, 1] * 24 - scry && Game_StageInit.fldob[i, 0] * 24 - scrx <= 240 && -264 <= Game_StageInit.fldob[i, 0] * 24 - scrx && 0 <= Game_StageInit.fldob[i, 2] && Game_StageInit.fldobf[i] == false){
 					Game_StageInit.fldobf[i] = true;
-					obpEB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
+					obpOB.ObjectBorn(i, Game_StageInit.fldob[i, 2], Game_StageInit.fldob[i, 0] * 24.0f + 12.0f, Game_StageInit.fldob[i, 1] * 24.0f + 12.0f);
 				}
 			}
 		}

@@ -41,7 +41,7 @@ public class Game_MyCtrl : MonoBehaviour
 
     private SpriteRenderer mySR;
 
-    private Game_ObjectBorn obpEB;
+    private Game_ObjectBorn obpOB;
     private Game_BattleMain bfBM;
     private Game_WarpJudge bgWJ;
     private SoundManager soundM;
@@ -50,7 +50,7 @@ public class Game_MyCtrl : MonoBehaviour
     void Start()
     {
         mySR = GetComponent<SpriteRenderer>();
-        obpEB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
+        obpOB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
         bfBM = GameObject.Find("Battle_Fade").GetComponent<Game_BattleMain>();
         bgWJ = GameObject.Find("BGParent_Main").GetComponent<Game_WarpJudge>();
         soundM = GameObject.Find("SoundManager").GetComponent<SoundManager>();

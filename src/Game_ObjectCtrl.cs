@@ -18,7 +18,7 @@ public class Game_ObjectCtrl : MonoBehaviour
     private SpriteRenderer obSR;
     private BoxCollider2D obBC;
 
-    private Game_ObjectBorn obpEB;
+    private Game_ObjectBorn obpOB;
     private BGParent mainBGP;
     private Game_WarpJudge bgWJ;
     private SoundManager soundM;
@@ -31,14 +31,14 @@ public class Game_ObjectCtrl : MonoBehaviour
         // An object more than 288 pixels away horizontally or 192 vertically from the scroll
         // origin is removed.
         if (obx - Game_FieldScrl.scrx < -288 || 288 <= obx - Game_FieldScrl.scrx || oby - Game_FieldScrl.scry < -192 || 192 <= oby - Game_FieldScrl.scry) {
-            DestroyEnemy();
+            DestroyObject();
         }
 
         // obdie counts down to removal. Zero means it never dies on its own.
         if (obdie > 0) {
             obdie--;
             if (obdie == 0) {
-                DestroyEnemy();
+                DestroyObject();
             }
         }
 
@@ -68,7 +68,7 @@ public class Game_ObjectCtrl : MonoBehaviour
 
         obSR = GetComponent<SpriteRenderer>();
         obBC = GetComponent<BoxCollider2D>();
-        obpEB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
+        obpOB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
         mainBGP = GameObject.Find("BGParent_Main").GetComponent<BGParent>();
         bgWJ = GameObject.Find("BGParent_Main").GetComponent<Game_WarpJudge>();
         soundM = GameObject.Find("SoundManager").GetComponent<SoundManager>();
@@ -175,7 +175,7 @@ public class Game_ObjectCtrl : MonoBehaviour
     /// Clears the spawned flag for this slot before destroying, so the same object can be spawned
     /// again later.
     /// </summary>
-    public void DestroyEnemy() {
+    public void DestroyObject() {
         if (obid != - 1) {
             Game_StageInit.fldobf[obid] = false;
         }

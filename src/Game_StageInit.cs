@@ -25,7 +25,7 @@ public class Game_StageInit : MonoBehaviour
 
     private BGParent mainBGP;
     private SpriteRenderer backSR;
-    private Game_ObjectBorn obpEB;
+    private Game_ObjectBorn obpOB;
     private Game_WarpJudge bgWJ;
     private SoundManager soundM;
 
@@ -33,7 +33,7 @@ public class Game_StageInit : MonoBehaviour
     {
         mainBGP = GameObject.Find("BGParent_Main").GetComponent<BGParent>();
         backSR = GameObject.Find("BG_Back").GetComponent<SpriteRenderer>();
-        obpEB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
+        obpOB = GameObject.Find("ObjectParent").GetComponent<Game_ObjectBorn>();
         bgWJ = GameObject.Find("BGParent_Main").GetComponent<Game_WarpJudge>();
         soundM = GameObject.Find("SoundManager").GetComponent<SoundManager>();
     }
