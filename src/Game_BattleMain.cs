@@ -427,8 +427,7 @@ public class Game_BattleMain : MonoBehaviour {
 							// Threshold grows by (new level + 1) * 10, e.g. level 2 adds 30.
 							Game_MyCtrl.myexpn += ((Game_MyCtrl.mylevel + 1) * 10);
 							bgWJ.wiWC[0].ShowWindow(true);
-							// mylevel appears to count from zero, so the shown level is one
-							// higher.
+							// mylevel counts from zero, so the shown level is one higher.
 							strs = Game_WarpJudge.pname + "は、レベル" + (Game_MyCtrl.mylevel + 1) + "になった！";
 							switch (Game_MyCtrl.mylevel){
 							case 2:

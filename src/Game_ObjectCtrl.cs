@@ -11,7 +11,6 @@ public class Game_ObjectCtrl : MonoBehaviour
     private float obx;
     private float oby;
     private int obdie;
-    private int obt;
     public Sprite[] Chr;
 
     private GameObject myOB;
@@ -80,7 +79,6 @@ public class Game_ObjectCtrl : MonoBehaviour
         obx = x;
         oby = y;
         obdie = die;
-        obt = 0;
 
         if (num < 24) {
             switch (num) {

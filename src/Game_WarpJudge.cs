@@ -268,7 +268,7 @@ public class Game_WarpJudge : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Pairs of area and num with no line left the text empty, and the window still opens.
+	/// Pairs of area and num with no line leave the text empty; the window still opens.
 	/// </summary>
 	public void NormalTalk(int area, int num){
 		string text = string.Empty;

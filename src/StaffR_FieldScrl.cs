@@ -169,8 +169,6 @@ public class StaffR_FieldScrl : MonoBehaviour {
 				if(srt==(srn*8 + 36+6)*60){
 					// アイコン更新（1以上かつ29未満）
 					if(1<=srn && srn<29){
-						// Keeps srt advancing past 19800; the gap to 19950 holds the blank screen
-						// before the closing message.
 						icSR.sprite=icChr[srn];
 					}
 					srTX.text=b_staff[srn];
@@ -181,6 +179,8 @@ public class StaffR_FieldScrl : MonoBehaviour {
 					srn++;
 				}
 			}else if(srt >= 19950){
+				// srt keeps advancing past 19800; the gap to 19950 holds the blank screen before
+				// the closing message.
 				endf=true;
 				srTX.text="Thanks For Playing!! \nPresented by BRINOBEX";
 			}

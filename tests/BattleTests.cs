@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 9, 16, 17 and 19: battles, bosses, the ending with the staff roll, and the touch pad.
+// Battles, bosses, the ending with the staff roll, and the touch pad.
 public class BattleTests {
 	// After the player's action: the effect, the enemy's turn and its effect, then the command window again.
 	const string enemyTurn = "wait 40|key space|wait 40|key space";

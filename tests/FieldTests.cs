@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-8 and 10-15 in scene game: walking, warps, encounters, the menu, chests, talk, shops, inn and save.
+// Scene game: walking, warps, encounters, the menu, chests, talk, shops, inn and save.
 public class FieldTests {
 	[Fact]
 	public void HeroWalksATileAtATimeAndObjectsComeAndGo() {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5 and 18: logo, title, privacy link, name entry, opening and sound test.
+// The logo, title, privacy link, name entry, opening and sound test.
 public class StartTests {
 	[Fact]
 	public void LogoFadesInFadesOutAtFrame200AndLoadsTheTitleAt240() {
